@@ -29,6 +29,8 @@ namespace Ixlelin.UserPanel
 
 		public UID02140AUI()
 		{
+			// The grid whose state ACTIVETAB restores is the one the view renders.
+			oWebWxfPanel = _UID02140AV.ZZWxfPanel;
 		}
 
 		public override void OnRetrieve(string cDefined_Code)
@@ -67,12 +69,12 @@ namespace Ixlelin.UserPanel
 				}
 				else
 				{
-					// With no column chosen the search runs on PTERM_CODE, but the panel's column
-					// slot receives the lookup text, not the column name.
+					// With no column chosen the search runs on PTERM_CODE; the panel's column slot
+					// keeps the chosen (empty) column, as the other branches do.
 					_XEventArgs.Data["LOOKUP_DATA"] = _UID02140AV.ZZLookup;
 					_XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "PTERM_CODE";
 					_UID02140AV.ZZPanels["UID02140A", "lookup"] = _UID02140AV.ZZLookup;
-					_UID02140AV.ZZPanels["UID02140A", "column"] = _UID02140AV.ZZLookup;
+					_UID02140AV.ZZPanels["UID02140A", "column"] = _UID02140AV.ZZWebOption;
 				}
 			}
 			else if (cDefined_Code == "PICKUP")

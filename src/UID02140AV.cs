@@ -313,12 +313,12 @@ namespace Ixlelin.UserPanel
 					objCDFWeb = new WebDateBox();
 				}
 				else
-				if ( objVContexts.getValue("CDF_CODE") == "L" )
+				if ( objVContexts.getValue("CDF_TP_CODE") == "L" )
 				{
 					objCDFWeb = new WebCheckBox();
 				}
 				else
-				if ( objVContexts.getValue("CDF_CODE") == "N" )
+				if ( objVContexts.getValue("CDF_TP_CODE") == "N" )
 				{
 					objCDFWeb = new WebFloatBox();
 				}
@@ -628,6 +628,15 @@ sKeywords += ";PTERMTM.PTERM_NAME01";
 			get
 			{
 				return _WebOption.Text;
+			}
+		}
+		
+		/* 查询表格 */
+		public WebCellsPanel ZZWxfPanel
+		{
+			get
+			{
+				return _WebCellsPanel;
 			}
 		}
 		

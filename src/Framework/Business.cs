@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
 using Dot.StreamObject;
 using Ixlelin.Framework.Util;
 using Ixlelin.Framework.Cascade.UI.Web.Csgex;
@@ -32,6 +35,69 @@ namespace Ixlelin.Framework
 
 namespace Ixlelin.Framework.Business
 {
+	/// <summary>The start the host calls: one request runs OnInit, Process (the event's handler) and Render.</summary>
+	public class BaseAction : IHttpHandler, IRequiresSessionState
+	{
+		public StreamContext Trans { get; set; }
+		public string DbName { get; set; } = "";
+		/// <summary>"ACTION" or "ACTION;DEFINED".</summary>
+		public string ZZEventArgs { get; set; } = "";
+		public string ZZVIEW_STATUS_CODE { get; set; } = "";
+
+		public bool IsReusable
+		{
+			get { return false; }
+		}
+
+		public void ProcessRequest(HttpContext objHttpContext)
+		{
+			OnInit(objHttpContext);
+			Process();
+			HtmlTextWriter objTextWriter = new HtmlTextWriter(objHttpContext.Response.Output);
+			Render(objTextWriter);
+			objTextWriter.Flush();
+		}
+
+		public virtual void OnInit(HttpContext objHttpContext) { }
+		public virtual void Render(HtmlTextWriter objTextWriter) { }
+		public virtual void OnRetrieve(string cDefined_Code) { }
+		public virtual void OnDefault() { }
+		public virtual void OnAddNew() { }
+		public virtual void OnUpdate() { }
+		public virtual void OnDelete() { }
+		public virtual void OnUserDef(string cAction_Code, string cDefined_Code) { }
+
+		/// <summary>Hands the event to its handler; no action, no handler.</summary>
+		public virtual void Process()
+		{
+			string[] cParts = (ZZEventArgs ?? "").Split(new char[] { ';' }, 2);
+			string cDefined = cParts.Length > 1 ? cParts[1] : "";
+			switch (cParts[0])
+			{
+				case "":
+					break;
+				case "RETRIEVE":
+					OnRetrieve(cDefined);
+					break;
+				case "DEFAULT":
+					OnDefault();
+					break;
+				case "ADDNEW":
+					OnAddNew();
+					break;
+				case "UPDATE":
+					OnUpdate();
+					break;
+				case "DELETE":
+					OnDelete();
+					break;
+				default:
+					OnUserDef(cParts[0], cDefined);
+					break;
+			}
+		}
+	}
+
 	public class BLogic
 	{
 		public StreamContext Trans { get; set; }

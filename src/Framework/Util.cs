@@ -87,10 +87,12 @@ namespace Ixlelin.Framework.Util
 			return objContext == null ? "" : objContext.Request[cName] ?? "";
 		}
 
-		/// <summary>The DbName setting; a relative path is taken from the application's folder.</summary>
+		private static string _DbName;
+
+		/// <summary>The DbName setting, read once; a relative path is taken from the application's folder.</summary>
 		public static string DbName()
 		{
-			return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigurationManager.AppSettings["DbName"] ?? "");
+			return _DbName = _DbName ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigurationManager.AppSettings["DbName"] ?? "");
 		}
 	}
 
