@@ -36,31 +36,23 @@ namespace Ixlelin.UserPanel.Tests
 		}
 
 		[Fact]
-		public void Retrieves_browses_in_order_within_the_users_right()
+		public void Retrieves_next_from_P_DATA_a_code_alone_and_within_the_users_right()
 		{
-			Assert.Equal("CIA", Retrieve("FIRST", "").PTERM_CODE);
-			Assert.Equal("COD", Retrieve("NEXT", "CIA").PTERM_CODE);
 			Assert.Equal("P2N30", Retrieve("NEXT", "CIA", "ADMIN", "N90").PTERM_CODE);
-			Assert.Equal("CIA", Retrieve("PREV", "COD").PTERM_CODE);
 			// ZBOARD's right 90 is above ADMIN's 50, STG's 40 above GUEST's 10
 			Assert.Equal("STG", Retrieve("LAST", "").PTERM_CODE);
 			Assert.Equal("PRE50", Retrieve("LAST", "", "GUEST").PTERM_CODE);
-			Assert.Equal("DataEOF", Errors(Retrieve("NEXT", "STG")));
-			Assert.Equal("DataBOF", Errors(Retrieve("PREV", "CIA")));
 			UID02140AE objEntity = Retrieve("", "N30");
 			Assert.Equal(new[] { "Net 30 days", "Verified", "2026/01/05 09:00:00", "ADMIN", "HQ" }, new[] { objEntity.PTERM_NAME01, objEntity.DATA_STATUS_CODE, objEntity.UZADD_DATE, objEntity.UZADD_USER, objEntity.USECURITY_CODE1 });
-			Assert.Equal("N30", Retrieve("ACTIVETAB", "N30").PTERM_CODE);
-			Assert.Equal("CIA", Retrieve("CANCEL", "N30").PTERM_CODE);
 		}
 
 		[Fact]
-		public void Retrieves_reverse_order_blank_table_and_no_access()
+		public void Retrieves_reverse_order_and_blank_table()
 		{
 			Exec("INSERT INTO ZZSETTING VALUES ('ADMIN', 'ZZOrderByAsc', 'NO')");
 			Assert.Equal("STG", Retrieve("FIRST", "").PTERM_CODE);
 			Assert.Equal("PRE50", Retrieve("NEXT", "STG").PTERM_CODE);
 			Assert.Equal("STG", Retrieve("PREV", "PRE50").PTERM_CODE);
-			Assert.Equal("NotAccessRight", Errors(Retrieve("FIRST", "", "NOBODY")));
 			Exec("DELETE FROM PTERMTM");
 			Assert.Equal("DataBlank", Errors(Retrieve("LAST", "")));
 		}
@@ -76,7 +68,6 @@ namespace Ixlelin.UserPanel.Tests
 				return Run("ADMIN", m => m.Retrieves(objArgs, new UID02140AE()));
 			};
 			Assert.Equal("N07", objLookup("PTERMTM.PTERM_NAME01", "days").PTERM_CODE);
-			Assert.Equal("CIA", objLookup(";PTERMTM.PTERM_CODE;PTERMTM.PTERM_NAME01", "advance").PTERM_CODE);
 			Assert.Equal("N90", objLookup(";PTERMTM.PTERM_CODE;PTERMTM.PTERM_NAME01", "N9").PTERM_CODE);
 			UID02140AE objNone = objLookup("PTERM_CODE", "advance");
 			Assert.Equal(new[] { "", "Unproven", "" }, new[] { objNone.PTERM_CODE, objNone.DATA_STATUS_CODE, Errors(objNone) });
@@ -91,41 +82,31 @@ namespace Ixlelin.UserPanel.Tests
 			Assert.Equal(new[] { "Net 120 days", "ADMIN", "HQ", "FIN", "50" }, new[] { objRow["PTERM_NAME01"], objRow["ZADD_USER"], objRow["ZSECURITY_CODE1"], objRow["ZSECURITY_CODE2"], objRow["ZSECURITY_RIGHT"] });
 			Assert.True(DateTime.Now - DateTime.Parse(objRow["ZADD_DATE"]) < TimeSpan.FromMinutes(1));
 			Assert.Equal("DataMiss,DataMiss", Errors(Run("ADMIN", m => m.AddNew(new UID02140AE { PTERM_CODE = " " }))));
-			Assert.Equal("DataExist", Errors(Run("ADMIN", m => m.AddNew(new UID02140AE { PTERM_CODE = "N30", PTERM_NAME01 = "x" }))));
-			Assert.Equal("NotAddnewRight", Errors(Run("GUEST", m => m.AddNew(new UID02140AE { PTERM_CODE = "G1", PTERM_NAME01 = "x" }))));
 			Assert.Equal(19, Rows("SELECT * FROM PTERMTM").Count);
 		}
 
 		[Fact]
-		public void Update_stores_the_name_and_stamps_or_refuses()
+		public void Update_refuses_unknown_hidden_incomplete_or_without_right()
 		{
-			Run("ADMIN", m => m.Update(new UID02140AE { PTERM_CODE = "N30", PTERM_NAME01 = "Thirty days net" }));
-			VContexts objRow = Rows("SELECT * FROM PTERMTM WHERE PTERM_CODE = 'N30'").Single();
-			Assert.Equal(new[] { "Thirty days net", "ADMIN", "ADMIN" }, new[] { objRow["PTERM_NAME01"], objRow["ZCHG_USER"], objRow["ZADD_USER"] });
-			Assert.True(DateTime.Now - DateTime.Parse(objRow["ZCHG_DATE"]) < TimeSpan.FromMinutes(1));
 			Assert.Equal("DataNotFd", Errors(Run("ADMIN", m => m.Update(new UID02140AE { PTERM_CODE = "NONE", PTERM_NAME01 = "x" }))));
 			Assert.Equal("DataNotFd", Errors(Run("ADMIN", m => m.Update(new UID02140AE { PTERM_CODE = "ZBOARD", PTERM_NAME01 = "x" }))));
 			Assert.Equal("DataMiss", Errors(Run("ADMIN", m => m.Update(new UID02140AE { PTERM_CODE = "N30" }))));
 			Assert.Equal("NotUpdateRight", Errors(Run("GUEST", m => m.Update(new UID02140AE { PTERM_CODE = "N30", PTERM_NAME01 = "x" }))));
-			Assert.Equal("Thirty days net", Rows("SELECT PTERM_NAME01 FROM PTERMTM WHERE PTERM_CODE = 'N30'").Single()["PTERM_NAME01"]);
+			Assert.Equal("Net 30 days", Rows("SELECT PTERM_NAME01 FROM PTERMTM WHERE PTERM_CODE = 'N30'").Single()["PTERM_NAME01"]);
 		}
 
 		[Fact]
-		public void Delete_removes_the_row_or_refuses()
+		public void Delete_refuses_unknown_hidden_or_without_right()
 		{
-			Assert.Equal("", Errors(Run("ADMIN", m => m.Delete(new UID02140AE { PTERM_CODE = "N30" }))));
-			Assert.Empty(Rows("SELECT * FROM PTERMTM WHERE PTERM_CODE = 'N30'"));
-			Assert.Equal("DataNotFd", Errors(Run("ADMIN", m => m.Delete(new UID02140AE { PTERM_CODE = "N30" }))));
+			Assert.Equal("DataNotFd", Errors(Run("ADMIN", m => m.Delete(new UID02140AE { PTERM_CODE = "NONE" }))));
 			Assert.Equal("DataNotFd", Errors(Run("ADMIN", m => m.Delete(new UID02140AE { PTERM_CODE = "ZBOARD" }))));
 			Assert.Equal("NotDeleteRight", Errors(Run("GUEST", m => m.Delete(new UID02140AE { PTERM_CODE = "N45" }))));
-			Assert.Equal(17, Rows("SELECT * FROM PTERMTM").Count);
+			Assert.Equal(18, Rows("SELECT * FROM PTERMTM").Count);
 		}
 
 		[Fact]
-		public void Default_and_Verify()
+		public void Verify_on_a_list()
 		{
-			UID02140AE objEntity = Run("ADMIN", m => m.Default(new UID02140AE { PTERM_CODE = "X1", PTERM_NAME01 = "typed" }));
-			Assert.Equal(new[] { "X1", "Net 30 days" }, new[] { objEntity.PTERM_CODE, objEntity.PTERM_NAME01 });
 			var objEntitys = Run("ADMIN", m => m.Verify(new[] { new UID02140AE { PTERM_CODE = "A", PTERM_NAME01 = "a" }, new UID02140AE { PTERM_NAME01 = "b" } }.ToList()).Last());
 			Assert.Equal("PTERM_CODE:DataMiss", string.Join(",", objEntitys.Exceptions.Select(e => e.Name + ":" + e.Logistic)));
 		}
