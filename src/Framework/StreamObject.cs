@@ -157,6 +157,7 @@ namespace Dot.StreamObject
 	{
 		private SqliteConnection _Connection;
 		private SqliteTransaction _Transaction;
+		private Dictionary<string, List<string>> _PrimaryKeys = new Dictionary<string, List<string>>();
 		/// <summary>Values of the last ZZQLite.Make, bound by the next QueryRows.Open.</summary>
 		public List<object> Parameters = new List<object>();
 
@@ -260,10 +261,15 @@ namespace Dot.StreamObject
 			return objCommand;
 		}
 
-		/// <summary>The columns of the table's primary key.</summary>
+		/// <summary>The columns of the table's primary key, read once a context.</summary>
 		public List<string> PrimaryKeys(string cTable)
 		{
-			List<string> objKeys = new List<string>();
+			List<string> objKeys;
+			if (_PrimaryKeys.TryGetValue(cTable, out objKeys))
+			{
+				return objKeys;
+			}
+			objKeys = _PrimaryKeys[cTable] = new List<string>();
 			foreach (object[] objRow in Query("PRAGMA table_info(" + Quote(cTable) + ")", new List<object>(), 0, null))
 			{
 				if (Convert.ToInt32(objRow[5]) > 0)

@@ -146,8 +146,9 @@ namespace Ixlelin.Framework.UI
 
 		public void Render(HtmlTextWriter objWriter, string cView)
 		{
-			List<AComponent> objShown = Components.FindAll(c => c.STATUS_CODE != "HIDDEN");
-			foreach (AComponent objComponent in Components.FindAll(c => c.STATUS_CODE == "HIDDEN"))
+			List<AComponent> objAll = Components;
+			List<AComponent> objShown = objAll.FindAll(c => c.STATUS_CODE != "HIDDEN");
+			foreach (AComponent objComponent in objAll.FindAll(c => c.STATUS_CODE == "HIDDEN"))
 			{
 				new WebHideBox { Name = objComponent.Name, Text = objComponent.Text }.Render(objWriter, false);
 			}
