@@ -151,7 +151,7 @@ namespace Ixlelin.UserPanel
 			cZKQLite.Make();
 			QueryRows xQueryRows			= new QueryRows(Trans);
 			xQueryRows.CommandText			= cZKQLite.SQLStatement;
-			xQueryRows.Top					= 10;
+			xQueryRows.Top					= cZKSQL.Restrict;
 			xQueryRows.Open();
 
 			Wxf wxf							= new Wxf();

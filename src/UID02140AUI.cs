@@ -241,7 +241,7 @@ namespace Ixlelin.UserPanel
 			catch (LogisticException elfc)
 			{
 				// Business exceptions are added to the view so the user sees them; other
-				// exceptions are only traced.
+				// exceptions are added below under the screen's name.
 				_UID02140AV.Exceptions.Add(elfc);
 				ZZTrace.Error(ZFILE_NAME, elfc);
 				try
@@ -257,6 +257,7 @@ namespace Ixlelin.UserPanel
 			}
 			catch (Exception exc)
 			{
+				_UID02140AV.Exceptions.Add(new LogisticException("UID02140A", exc.Message));
 				ZZTrace.Error(ZFILE_NAME, exc);
 				try
 				{

@@ -120,6 +120,8 @@ namespace Ixlelin.UserPanel.Tests
 			var objRows = Run("ADMIN", m => m.Search(objArgs, new UID02140AE())).Wxf.Table.Rows.Cast<System.Data.DataRow>();
 			Assert.Equal(new[] { "N10|Net 10 days|" + ZZGeneral.Base64Encoder("PTERM_CODE=N10"), "N14|Net 14 days|" + ZZGeneral.Base64Encoder("PTERM_CODE=N14"), "N15|Net 15 days|" + ZZGeneral.Base64Encoder("PTERM_CODE=N15") },
 				objRows.Select(r => r["PTERM_CODE"] + "|" + r["PTERM_NAME01"] + "|" + r["PK_DATA"]));
+			// Top + 1 rows, the last only telling that a next page exists
+			Assert.Equal(16, Run("ADMIN", m => m.Search(new XEventArgs { Top = 15 }, new UID02140AE())).Wxf.Table.Rows.Count);
 		}
 	}
 }
