@@ -271,13 +271,12 @@ namespace Ixlelin.UserPanel
 					string LOOKUP_COLUMN_NAME		= objEventArgs.Data["LOOKUP_COLUMN_NAME"];
 					string LOOKUP_DATA				= objEventArgs.Data["LOOKUP_DATA"];
 					LOOKUP_COLUMN_NAME				+= ";";
-					foreach(string cs in LOOKUP_COLUMN_NAME.Split(';'))
+					foreach(string LOOKUP_COLUMN in LOOKUP_COLUMN_NAME.Split(';'))
 					{
-						string LOOKUP_COLUMN		= cs;
 						if(objEventArgs.Data.Count>1)
 						{
-							Condition condition2o	= objCondition.NewCondition();
-							condition2o.Expression(LOOKUP_COLUMN, LOOKUP_DATA);
+							Condition objColumnCondition	= objCondition.NewCondition();
+							objColumnCondition.Expression(LOOKUP_COLUMN, LOOKUP_DATA);
 						}
 						else
 						{

@@ -38,7 +38,7 @@ namespace Ixlelin.UserPanel
 			string LWEB_OPT;
 			Spliter LSPLITER;
 			_XEventArgs.UDEF_CODE = cDefined_Code;
-			UID02140AE eojb = _UID02140AV.Entity;
+			UID02140AE objEntity = _UID02140AV.Entity;
 			// LOOKUP records the search text and column both in the event args for the retrieve
 			// and in the panel state, so ACTIVETAB can restore them later.
 			if (cDefined_Code == "LOOKUP")
@@ -86,7 +86,7 @@ namespace Ixlelin.UserPanel
 				LSPLITER.Separatorb = '=';
 				LSPLITER.DecodeBase64 = true;
 				LSPLITER.Split();
-				eojb.PTERM_CODE = LSPLITER["PTERM_CODE"];
+				objEntity.PTERM_CODE = LSPLITER["PTERM_CODE"];
 			}
 			else if (cDefined_Code == "ACTIVETAB")
 			{
@@ -96,102 +96,102 @@ namespace Ixlelin.UserPanel
 				_UID02140AV.ZZWebOption = _UID02140AV.ZZPanels["UID02140A", "column"];
 				_UID02140AV.ZZEventStage = _UID02140AV.ZZPanels["UID02140A", "stage"];
 				oWebWxfPanel.VIEW_STATUS = _UID02140AV.ZZPanels.getVContexts("UID02140A", "view_status");
-				eojb.PTERM_CODE = _UID02140AV.ZZPanels["UID02140A", "XPTERM_CODE"];
+				objEntity.PTERM_CODE = _UID02140AV.ZZPanels["UID02140A", "XPTERM_CODE"];
 			}
 			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE1 ");
-			UID02140AE mojb = _UID02140AM.Retrieves(_XEventArgs, eojb);
-			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + mojb.DATA_STATUS_CODE);
-			foreach (LogisticException LC in mojb.Exceptions)
+			UID02140AE objResultEntity = _UID02140AM.Retrieves(_XEventArgs, objEntity);
+			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + objResultEntity.DATA_STATUS_CODE);
+			foreach (LogisticException LC in objResultEntity.Exceptions)
 			{
 				ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + LC.Name + " - " + LC.Logistic + " - " + LC.Refx);
 			}
-			ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + mojb.Exceptions.Count);
-			ZZTrace.Debug(ZFILE_NAME, mojb.PTERM_CODE);
+			ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + objResultEntity.Exceptions.Count);
+			ZZTrace.Debug(ZFILE_NAME, objResultEntity.PTERM_CODE);
 			if (cDefined_Code == "LOOKUP")
 			{
 				// The view entity is replaced only when the model reports "Verified"; otherwise
 				// the screen keeps its previous record and shows just the exceptions.
-				if (mojb.DATA_STATUS_CODE == "Verified")
+				if (objResultEntity.DATA_STATUS_CODE == "Verified")
 				{
-					_UID02140AV.Entity = mojb;
+					_UID02140AV.Entity = objResultEntity;
 					_UID02140AV.ZZVIEW_STATUS_CODE = _UID02140AV.ZZEventStatus;
 					_UID02140AV.ZZVIEW_STAGEU_CODE = _UID02140AV.ZZEventStage;
 				}
 			}
 			else
 			{
-				if (mojb.DATA_STATUS_CODE == "Verified")
+				if (objResultEntity.DATA_STATUS_CODE == "Verified")
 				{
-					_UID02140AV.Entity = mojb;
+					_UID02140AV.Entity = objResultEntity;
 					_UID02140AV.ZZVIEW_STATUS_CODE = _UID02140AV.ZZEventStatus;
 					_UID02140AV.ZZVIEW_STAGEU_CODE = _UID02140AV.ZZEventStage;
 				}
 			}
 			// Exceptions are always copied to the view, so an empty list clears messages from an
 			// earlier event.
-			_UID02140AV.Exceptions = mojb.Exceptions;
+			_UID02140AV.Exceptions = objResultEntity.Exceptions;
 		}
 
 		public override void OnDefault()
 		{
 			// Default commits the transaction like the write handlers, but only when no exceptions
 			// were returned.
-			UID02140AE mojb = _UID02140AM.Default(_UID02140AV.Entity);
-			if (mojb.Exceptions.Count == 0)
+			UID02140AE objResultEntity = _UID02140AM.Default(_UID02140AV.Entity);
+			if (objResultEntity.Exceptions.Count == 0)
 			{
 				Trans.Commit();
-				_UID02140AV.Entity = mojb;
+				_UID02140AV.Entity = objResultEntity;
 				_UID02140AV.ZZVIEW_STATUS_CODE = _UID02140AV.ZZEventStatus;
 				_UID02140AV.ZZVIEW_STAGEU_CODE = _UID02140AV.ZZEventStage;
 			}
-			_UID02140AV.Exceptions = mojb.Exceptions;
+			_UID02140AV.Exceptions = objResultEntity.Exceptions;
 		}
 
 		public override void OnUpdate()
 		{
-			UID02140AE mojb = _UID02140AM.Update(_UID02140AV.Entity);
-			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + mojb.DATA_STATUS_CODE);
-			foreach (LogisticException LC in mojb.Exceptions)
+			UID02140AE objResultEntity = _UID02140AM.Update(_UID02140AV.Entity);
+			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + objResultEntity.DATA_STATUS_CODE);
+			foreach (LogisticException LC in objResultEntity.Exceptions)
 			{
 				ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + LC.Name + " - " + LC.Logistic + " - " + LC.Refx);
 			}
-			ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + mojb.Exceptions.Count);
+			ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + objResultEntity.Exceptions.Count);
 			// Commit happens only when the update produced no exceptions; otherwise Process closes
 			// the transaction without committing.
-			if (mojb.Exceptions.Count == 0)
+			if (objResultEntity.Exceptions.Count == 0)
 			{
 				Trans.Commit();
-				_UID02140AV.Entity = mojb;
+				_UID02140AV.Entity = objResultEntity;
 				_UID02140AV.ZZVIEW_STATUS_CODE = _UID02140AV.ZZEventStatus;
 				_UID02140AV.ZZVIEW_STAGEU_CODE = _UID02140AV.ZZEventStage;
 			}
-			_UID02140AV.Exceptions = mojb.Exceptions;
+			_UID02140AV.Exceptions = objResultEntity.Exceptions;
 		}
 
 		public override void OnAddNew()
 		{
-			UID02140AE mojb = _UID02140AM.AddNew(_UID02140AV.Entity);
-			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + mojb.DATA_STATUS_CODE);
-			foreach (LogisticException LC in mojb.Exceptions)
+			UID02140AE objResultEntity = _UID02140AM.AddNew(_UID02140AV.Entity);
+			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + objResultEntity.DATA_STATUS_CODE);
+			foreach (LogisticException LC in objResultEntity.Exceptions)
 			{
 				ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + LC.Name + " - " + LC.Logistic + " - " + LC.Refx);
 			}
-			ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + mojb.Exceptions.Count);
+			ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + objResultEntity.Exceptions.Count);
 			// Same commit rule as update: any exception leaves the insert uncommitted.
-			if (mojb.Exceptions.Count == 0)
+			if (objResultEntity.Exceptions.Count == 0)
 			{
 				Trans.Commit();
-				_UID02140AV.Entity = mojb;
+				_UID02140AV.Entity = objResultEntity;
 				_UID02140AV.ZZVIEW_STATUS_CODE = _UID02140AV.ZZEventStatus;
 				_UID02140AV.ZZVIEW_STAGEU_CODE = _UID02140AV.ZZEventStage;
 			}
-			_UID02140AV.Exceptions = mojb.Exceptions;
+			_UID02140AV.Exceptions = objResultEntity.Exceptions;
 		}
 
 		public override void OnDelete()
 		{
-			UID02140AE mojb = _UID02140AM.Delete(_UID02140AV.Entity);
-			if (mojb.Exceptions.Count == 0)
+			UID02140AE objResultEntity = _UID02140AM.Delete(_UID02140AV.Entity);
+			if (objResultEntity.Exceptions.Count == 0)
 			{
 				// After a committed delete the screen moves on by retrieving with the "NEXT" code,
 				// which none of the branches above handle specially.
@@ -200,7 +200,7 @@ namespace Ixlelin.UserPanel
 				_UID02140AV.ZZVIEW_STATUS_CODE = _UID02140AV.ZZEventStatus;
 				_UID02140AV.ZZVIEW_STAGEU_CODE = _UID02140AV.ZZEventStage;
 			}
-			_UID02140AV.Exceptions = mojb.Exceptions;
+			_UID02140AV.Exceptions = objResultEntity.Exceptions;
 		}
 
 		public override void OnUserDef(string cAction_Code, string cDefined_Code)
@@ -211,17 +211,17 @@ namespace Ixlelin.UserPanel
 			// the screen's mode.
 			_XEventArgs.STATUS_CODE = _UID02140AV.ZZVIEW_STATUS_CODE;
 			_XEventArgs.Sender = "UID02140A";
-			UID02140AE mojb = _UID02140AM.UserDefine(_XEventArgs, _UID02140AV.Entity);
+			UID02140AE objResultEntity = _UID02140AM.UserDefine(_XEventArgs, _UID02140AV.Entity);
 			// User-defined actions never commit here; any writes they make are not committed by
 			// this handler.
-			if (mojb.Exceptions.Count == 0)
+			if (objResultEntity.Exceptions.Count == 0)
 			{
-				_UID02140AV.Entity = mojb;
+				_UID02140AV.Entity = objResultEntity;
 				_UID02140AV.ZZVIEW_STATUS_CODE = _UID02140AV.ZZEventStatus;
 				_UID02140AV.ZZVIEW_STAGEU_CODE = _UID02140AV.ZZEventStage;
 				ZZTrace.Debug(ZFILE_NAME, cAction_Code + "," + cDefined_Code);
 			}
-			_UID02140AV.Exceptions = mojb.Exceptions;
+			_UID02140AV.Exceptions = objResultEntity.Exceptions;
 		}
 
 		public override void Process()
