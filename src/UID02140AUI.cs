@@ -279,7 +279,6 @@ namespace Ixlelin.UserPanel
 		{
 			_UID02140AV.OnInit(objHttpContext);
 			DbName = _UID02140AV.DbName;
-			DbName = _UID02140AV.DbName;
 			ZZEventArgs = _UID02140AV.ZZEventArgs;
 			ZZVIEW_STATUS_CODE = _UID02140AV.ZZVIEW_STATUS_CODE;
 			_UID02140AM.ZZLOGON_ID = _UID02140AV.ZZLOGON_ID;

@@ -441,8 +441,6 @@ namespace Ixlelin.UserPanel
 					objPTERMTM_XUID_CODE.Text = "UID02140A";
 					oXForm.AuthObject(objPTERMTM_XUID_CODE);
 			
-			string UID_DPND = _Captions.Caption(UID_CODE, "lbl_XUID_CODE");
-			
 			/* 设置表间联动关系 */
 			objXDepend.Process();
 			oXForm.AddXDepend(objXDepend.Depends);
@@ -551,7 +549,7 @@ namespace Ixlelin.UserPanel
                 {
                     string sKeywords = "";
 					sKeywords += ";PTERMTM.PTERM_CODE";
-sKeywords += ";PTERMTM.PTERM_NAME01";
+					sKeywords += ";PTERMTM.PTERM_NAME01";
 					ZZTrace.Error(ZFILE_NAME, "lookup_xxxxxx"+_WebOption.Text);
                     // A column value that holds ";" is already a column list, so it is passed on
                     // as given for an any-column search.
