@@ -73,7 +73,7 @@ namespace Ixlelin.UserPanel
 
 		/// <summary>
 		/// Encodes the key as Base64 of "PTERM_CODE=&lt;code&gt;"; for code "30" the encoded text
-		/// is "PTERM_CODE=30". The PICKUP decoding reads this shape.
+		/// is the Base64 of "PTERM_CODE=30". The PICKUP decoding reads this shape.
 		/// </summary>
 		public string PK_DATA {
 			get { return ZZGeneral.Base64Encoder("PTERM_CODE=" + PTERM_CODE); }

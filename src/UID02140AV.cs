@@ -134,7 +134,7 @@ namespace Ixlelin.UserPanel
 		/// </summary>
 		public void getValue()
 		{
-			// Don't cancel this sentenc.
+			// Don't remove this statement: ACTIVETAB reads the key back from the panel.
 			objWebPanels["UID02140A", "XPTERM_CODE"] = _Convert.ToString(_UID02140AEntity.PTERM_CODE);
 			objPTERMTM_PTERM_CODE.Text = _Convert.ToString(_UID02140AEntity.PTERM_CODE);
 			objPTERMTM_PTERM_NAME01.Text = _Convert.ToString(_UID02140AEntity.PTERM_NAME01);
@@ -144,8 +144,7 @@ namespace Ixlelin.UserPanel
 			objPTERMTM_USECURITY_CODE4.Text = _UID02140AEntity.USECURITY_CODE4;
 			objPTERMTM_USECURITY_CODE5.Text = _UID02140AEntity.USECURITY_CODE5;
 			objPTERMTM_USECURITY_CODE6.Text = _UID02140AEntity.USECURITY_CODE6;
-			// Unlike the other fields, this one calls ToString directly instead of going through
-			// _Convert.
+			// The right is a number, so it is turned into text here.
 			objPTERMTM_USECURITY_RIGHT.Text = _UID02140AEntity.USECURITY_RIGHT.ToString();
 			objPTERMTM_UZADD_DATE.Text = _UID02140AEntity.UZADD_DATE;
 			objPTERMTM_UZADD_USER.Text = _UID02140AEntity.UZADD_USER;
